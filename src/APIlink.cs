@@ -101,6 +101,14 @@ namespace Autodesk.Revit
       GC.KeepAlive(this);
       return pointer;
     }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal unsafe bool isValid()
+    {
+      bool isValid = global::Module1.jyq((global::ProxyLink*)m_weakPtr) != null;
+      GC.KeepAlive(this);
+      return isValid;
+    }
   }
 
   /// <summary>
@@ -184,6 +192,14 @@ namespace Autodesk.Revit
       GC.KeepAlive(this);
       return pointer;
     }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal unsafe bool isValid()
+    {
+      bool isValid = global::Module1.jyq((global::ProxyLink*)m_weakPtr) != null;
+      GC.KeepAlive(this);
+      return isValid;
+    }
   }
 
   /// <summary>
@@ -266,10 +282,19 @@ namespace Autodesk.Revit
       GC.KeepAlive(this);
       return pointer;
     }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal unsafe bool isValid()
+    {
+      bool isValid = global::Module1.jyq((global::ProxyLink*)m_weakPtr) != null;
+      GC.KeepAlive(this);
+      return isValid;
+    }
   }
 
   /// <summary>
-  /// Only link release is shown here; disposal clears the pointer even if freeing the link throws.
+  /// Weak link to an analytical properties cell; disposal clears the pointer even if freeing the
+  /// link throws.
   /// </summary>
   internal class AnalyticalPropertiesHandle : IDisposable
   {
@@ -299,6 +324,59 @@ namespace Autodesk.Revit
       Dispose(true);
       GC.SuppressFinalize(this);
       GC.KeepAlive(this);
+    }
+
+    internal unsafe AnalyticalPropertiesHandle()
+    {
+      m_weakPtr = null;
+    }
+
+    internal unsafe void assign(global::AnalyticalPropertiesCell* pObject)
+    {
+      deleteWeakPointer();
+      global::AnalyticalPropertiesLink* link = (global::AnalyticalPropertiesLink*)global::Module1.@new(8ul);
+      bool constructed = false;
+      global::AnalyticalPropertiesLink* result;
+      try
+      {
+        if (link != null)
+        {
+          global::ReferenceableClass* referenceable = pObject != null
+            ? global::Module1.jyr((global::ReferenceableClass*)pObject)
+            : null;
+          global::Module1.jys((global::ProxyLink*)link, referenceable);
+          result = link;
+        }
+        else
+        {
+          result = null;
+        }
+        constructed = true;
+      }
+      finally
+      {
+        if (!constructed)
+          global::Module1.delete((void*)link, 8ul);
+      }
+      m_weakPtr = result;
+      GC.KeepAlive(this);
+    }
+
+    internal unsafe global::AnalyticalPropertiesCell* getValidPtr()
+    {
+      global::Module1.validateManagedInstance((void*)m_weakPtr);
+      global::AnalyticalPropertiesCell* pointer = (global::AnalyticalPropertiesCell*)global::Module1.jyq((global::ProxyLink*)m_weakPtr);
+      global::Module1.validateNativeInstance((void*)pointer);
+      GC.KeepAlive(this);
+      return pointer;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal unsafe bool isValid()
+    {
+      bool isValid = global::Module1.jyq((global::ProxyLink*)m_weakPtr) != null;
+      GC.KeepAlive(this);
+      return isValid;
     }
   }
 }

@@ -23,6 +23,25 @@ namespace Autodesk.Revit.Proxy.DB
     /// </summary>
     protected unsafe global::SlabShapeCrease* m_pOwnedObject;
 
+    internal unsafe SlabShapeCreaseProxy(global::SlabShapeCrease* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+    {
+      m_wpRefObject = new SlabShapeCreaseHandle();
+      if (owned)
+        m_pOwnedObject = @object;
+      else
+        m_wpRefObject.assign(@object);
+    }
+
+    internal unsafe SlabShapeCreaseProxy(global::SlabShapeCrease* @object)
+      : this(@object, false)
+    {
+    }
+
+    ~SlabShapeCreaseProxy()
+    {
+      Dispose(false);
+    }
+
     private void OnDispose()
     {
       ReleaseUnmanagedResources(true);

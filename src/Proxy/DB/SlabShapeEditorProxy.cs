@@ -17,6 +17,25 @@ namespace Autodesk.Revit.Proxy.DB
     protected readonly SlabShapeEditorHandle m_wpRefObject;
     protected unsafe global::SSE* m_pOwnedObject;
 
+    internal unsafe SlabShapeEditorProxy(global::SSE* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+    {
+      m_wpRefObject = new SlabShapeEditorHandle();
+      if (owned)
+        m_pOwnedObject = @object;
+      else
+        m_wpRefObject.assign(@object);
+    }
+
+    internal unsafe SlabShapeEditorProxy(global::SSE* @object)
+      : this(@object, false)
+    {
+    }
+
+    ~SlabShapeEditorProxy()
+    {
+      Dispose(false);
+    }
+
     private void OnDispose()
     {
       ReleaseUnmanagedResources(true);
@@ -180,6 +199,17 @@ namespace Autodesk.Revit.Proxy.DB
       if (default(global::Err) != global::Module1.kcw(sse, true))
         throw new InvalidOperationExceptionProxy(new FunctionIdProxy("F:\\Ship\\2025_px64\\Source\\HostObj\\HostObjDBAPI\\Source\\APISlabShapeEditorProxyHandwritten.cpp", 154, "Autodesk::Revit::Proxy::DB::SlabShapeEditorProxy::ResetSlabShape"), string.Empty);
       GC.KeepAlive(this);
+    }
+
+    /// <summary>
+    /// A new native curve, owned by the returned proxy: the line between the crease's two end
+    /// vertices as they stand now.
+    /// </summary>
+    internal unsafe CurveProxy getCreaseCurve(int creaseId)
+    {
+      CurveProxy curve = new CurveProxy(global::Module1.getCreaseCurve(getNativeObjectAsSSE(), creaseId));
+      GC.KeepAlive(this);
+      return curve;
     }
 
     /// <summary>

@@ -20,6 +20,25 @@ namespace Autodesk.Revit.Proxy.DB
     /// </summary>
     protected unsafe global::SlabShapeVertex* m_pOwnedObject;
 
+    internal unsafe SlabShapeVertexProxy(global::SlabShapeVertex* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+    {
+      m_wpRefObject = new SlabShapeVertexHandle();
+      if (owned)
+        m_pOwnedObject = @object;
+      else
+        m_wpRefObject.assign(@object);
+    }
+
+    internal unsafe SlabShapeVertexProxy(global::SlabShapeVertex* @object)
+      : this(@object, false)
+    {
+    }
+
+    ~SlabShapeVertexProxy()
+    {
+      Dispose(false);
+    }
+
     private void OnDispose()
     {
       ReleaseUnmanagedResources(true);
@@ -61,6 +80,16 @@ namespace Autodesk.Revit.Proxy.DB
           }
         }
         m_pOwnedObject = null;
+      }
+    }
+
+    internal unsafe int VertexId
+    {
+      get
+      {
+        int vertexId = getNativeObjectAsSlabShapeVertex()->Id;
+        GC.KeepAlive(this);
+        return vertexId;
       }
     }
 

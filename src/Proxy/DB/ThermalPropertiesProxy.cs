@@ -17,6 +17,20 @@ namespace Autodesk.Revit.Proxy.DB
     protected readonly AnalyticalPropertiesHandle m_wpRefObject;
     protected unsafe global::AnalyticalPropertiesCell* m_pOwnedObject;
 
+    internal unsafe ThermalPropertiesProxy(global::AnalyticalPropertiesCell* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+    {
+      m_wpRefObject = new AnalyticalPropertiesHandle();
+      if (owned)
+        m_pOwnedObject = @object;
+      else
+        m_wpRefObject.assign(@object);
+    }
+
+    internal unsafe ThermalPropertiesProxy(global::AnalyticalPropertiesCell* @object)
+      : this(@object, false)
+    {
+    }
+
     private void OnDispose()
     {
       ReleaseUnmanagedResources(true);
