@@ -26,5 +26,57 @@ internal static unsafe class Program
       Console.WriteLine($"access after Dispose: {e.Message}");
     }
     weak.Dispose();
+
+    Console.WriteLine("-- slab shape editing");
+    SSE* sse = Host.NewEditor();
+    int corner = Host.AddVertex(sse, SSE.EntityType.CornerVertex, 0, 0, 0);
+    int edge = Host.AddVertex(sse, SSE.EntityType.EdgeVertex, 5, 0, 0);
+    int interior = Host.AddVertex(sse, SSE.EntityType.InteriorVertex, 5, 5, 0);
+    Host.AddVertex(sse, SSE.EntityType.CornerVertex, 10, 0, 0);
+    int userDrawn = Host.AddCrease(sse, SSE.EntityType.UserDrawnCrease, corner, interior);
+    Host.AddCrease(sse, SSE.EntityType.BoundaryCrease, corner, edge);
+    Host.AddCrease(sse, SSE.EntityType.OtherCrease, edge, interior);
+    var editor = new SlabShapeEditorProxy(sse);
+    var vertex = new SlabShapeVertexProxy(Host.NewVertex(sse, interior), true);
+    var crease = new SlabShapeCreaseProxy(Host.NewCrease(sse, userDrawn), true);
+    foreach (int id in new[] { 0, 1, 2, 3, 4, 5, 6, 99 })
+      Console.WriteLine($"id {id}: vertex type {editor.getVertexType(id)}, crease type {editor.getCreaseType(id)}");
+    Console.Write($"IsEnabled {editor.IsEnabled}, ");
+    editor.Enable();
+    Console.WriteLine($"after Enable {editor.IsEnabled}");
+    Console.WriteLine($"crease curve: {Ends(crease.Curve)}");
+    editor.ModifySubElement(vertex, 2.5);
+    editor.ModifySubElement(crease, 1.0);
+    Console.WriteLine($"after raising the vertex by 2.5 and the crease by 1: curve {Ends(crease.Curve)}, vertex elevation {Host.Elevation(sse, vertex.VertexId)}");
+    editor.ResetSlabShape();
+    Console.WriteLine($"after ResetSlabShape: IsEnabled {editor.IsEnabled}, curve {Ends(crease.Curve)}");
+    try
+    {
+      editor.ModifySubElement((SlabShapeCreaseProxy)null, 1.0);
+    }
+    catch (ArgumentNullExceptionProxy e)
+    {
+      Console.WriteLine($"null crease: {e.Message}");
+    }
+    try
+    {
+      editor.ModifySubElement(vertex, 1.0);
+    }
+    catch (InvalidOperationExceptionProxy e)
+    {
+      Console.WriteLine($"vertex modified while editing is disabled: {e.GetType().Name} '{e.Message}'");
+    }
+    crease.Dispose();
+    vertex.Dispose();
+    editor.Dispose();
+  }
+
+  private static string Ends(CurveProxy curve)
+  {
+    using (curve)
+    {
+      Curve* line = curve.getNativeObjectAsCurve();
+      return $"({line->Start.X}, {line->Start.Y}, {line->Start.Z}) - ({line->End.X}, {line->End.Y}, {line->End.Z})";
+    }
   }
 }
