@@ -2,6 +2,7 @@
 // the library's proxies, uses them and destroys what the host owns.
 using System;
 using Autodesk.Revit.Proxy.DB;
+using Autodesk.Revit.Proxy.DB.Structure;
 using Autodesk.Revit.Proxy.Exceptions;
 
 internal static unsafe class Program
@@ -69,6 +70,35 @@ internal static unsafe class Program
     crease.Dispose();
     vertex.Dispose();
     editor.Dispose();
+
+    Console.WriteLine("-- ceilings, floors and slab edge types, owned and not");
+    Ceiling* ownedCeiling = Host.NewCeiling(), hostCeiling = Host.NewCeiling();
+    CeilingAndFloor* ownedFloor = Host.NewFloor(), hostFloor = Host.NewFloor();
+    EdgeSlabAttr* ownedEdgeType = Host.NewSlabEdgeType(), hostEdgeType = Host.NewSlabEdgeType();
+    new CeilingProxy(ownedCeiling, true).Dispose();
+    new CeilingProxy(hostCeiling).Dispose();
+    new CeilingAndFloorProxy(ownedFloor, true).Dispose();
+    new CeilingAndFloorProxy(hostFloor).Dispose();
+    new SlabEdgeTypeProxy(ownedEdgeType, true).Dispose();
+    new SlabEdgeTypeProxy(hostEdgeType).Dispose();
+    Console.WriteLine($"after Dispose, alive: ceiling owned {Host.IsAlive(ownedCeiling)}, not owned {Host.IsAlive(hostCeiling)}");
+    Console.WriteLine($"after Dispose, alive: floor owned {Host.IsAlive(ownedFloor)}, not owned {Host.IsAlive(hostFloor)}");
+    Console.WriteLine($"after Dispose, alive: slab edge type owned {Host.IsAlive(ownedEdgeType)}, not owned {Host.IsAlive(hostEdgeType)}");
+
+    new StructuralWallUsageFilterProxy().Dispose();
+    Console.WriteLine("structural wall usage filter made and disposed");
+
+    Console.WriteLine("-- thermal properties");
+    AnalyticalPropertiesCell* hostCell = Host.NewAnalyticalPropertiesCell();
+    var ownedThermal = new ThermalPropertiesProxy(Host.NewAnalyticalPropertiesCell(), true);
+    var hostThermal = new ThermalPropertiesProxy(hostCell);
+    Console.WriteLine($"valid: owned {ownedThermal.IsValidObject}, not owned {hostThermal.IsValidObject}");
+    ownedThermal.Dispose();
+    Console.WriteLine($"owned after Dispose: {ownedThermal.IsValidObject}");
+    Module1.kue(hostCell);
+    Module1.kep(hostCell);
+    Console.WriteLine($"not owned after the host destroys its cell: {hostThermal.IsValidObject}");
+    hostThermal.Dispose();
   }
 
   private static string Ends(CurveProxy curve)
