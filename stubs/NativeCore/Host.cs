@@ -7,7 +7,6 @@ public static unsafe class Host
   /// <summary>Whether Module1.kug() answers with a running application (and its hospice).</summary>
   public static bool ApplicationRunning
   {
-    get => Module1.s_application != null;
     set
     {
       if (value && Module1.s_application == null)
@@ -23,7 +22,6 @@ public static unsafe class Host
   /// <summary>The setting that Module1.kuf() reads.</summary>
   public static bool FinalizerMayDestroy
   {
-    get => Module1.s_finalizerMayDestroy;
     set => Module1.s_finalizerMayDestroy = value;
   }
 

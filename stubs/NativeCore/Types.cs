@@ -1,6 +1,5 @@
 // Plain stand-in for the host program's native core: the native types that the proxy library
 // names. Every native object starts with its ReferenceableClass part, as Module1 expects.
-#pragma warning disable CS0649 // fields are written through pointers
 
 /// <summary>The part of a native object that weak links refer to.</summary>
 public struct ReferenceableClass
