@@ -14,11 +14,17 @@ public static unsafe class Module1
   /// <summary>Every native object that lives now, by its serial.</summary>
   private static readonly ConcurrentDictionary<long, IntPtr> s_live = new();
   private static long s_lastSerial;
-  private static readonly ConcurrentDictionary<long, List<Entity>> s_entities = new();
-  private static readonly ConcurrentDictionary<long, bool> s_disabled = new();
+  private static readonly ConcurrentDictionary<long, EditorState> s_editors = new();
   private static readonly ConcurrentDictionary<IntPtr, ConcurrentQueue<Action>> s_hospices = new();
   internal static Application* s_application;
   internal static bool s_finalizerMayDestroy;
+
+  /// <summary>An editor's vertices and creases, by id, and whether editing is disabled.</summary>
+  private sealed class EditorState
+  {
+    internal bool Disabled = true;
+    internal readonly List<Entity> Entities = new();
+  }
 
   /// <summary>A vertex (its point and the elevation change made to it) or a crease (its ends).</summary>
   internal sealed class Entity
@@ -82,8 +88,7 @@ public static unsafe class Module1
   public static void kco(SSE* sse)
   {
     Destroy(sse);
-    s_entities.TryRemove(sse->Referenceable.Serial, out _);
-    s_disabled.TryRemove(sse->Referenceable.Serial, out _);
+    s_editors.TryRemove(sse->Referenceable.Serial, out _);
   }
 
   public static ReferenceableClass* jyr(ReferenceableClass* obj) => obj;
@@ -139,7 +144,9 @@ public static unsafe class Module1
   public static void jcp(DiscardedObjectsHospice* hospice, AnalyticalPropertiesCell* cell) =>
     Hospice(hospice).Enqueue(() => { kue(cell); kep(cell); });
 
-  internal static List<Entity> Entities(SSE* sse) => s_entities[sse->Referenceable.Serial];
+  private static EditorState Editor(SSE* sse) => s_editors[sse->Referenceable.Serial];
+
+  internal static List<Entity> Entities(SSE* sse) => Editor(sse).Entities;
 
   private static Entity Find(SSE* sse, int id)
   {
@@ -152,12 +159,12 @@ public static unsafe class Module1
   public static SSE.EntityType kcq(SSE* sse, int id) => Find(sse, id)?.Type ?? SSE.EntityType.Invalid;
 
   /// <summary>True while editing is disabled.</summary>
-  public static bool kcx(SSE* sse) => s_disabled[sse->Referenceable.Serial];
+  public static bool kcx(SSE* sse) => Editor(sse).Disabled;
 
   /// <summary>Sets the disabled flag; disabling drops every elevation change.</summary>
   public static Err kcw(SSE* sse, bool disable)
   {
-    s_disabled[sse->Referenceable.Serial] = disable;
+    Editor(sse).Disabled = disable;
     if (disable)
       foreach (Entity entity in Entities(sse))
         entity.Offset = 0;
@@ -204,8 +211,7 @@ public static unsafe class Module1
   internal static SSE* NewEditor()
   {
     SSE* sse = Create<SSE>(40ul);
-    s_entities[sse->Referenceable.Serial] = new List<Entity>();
-    s_disabled[sse->Referenceable.Serial] = true;
+    s_editors[sse->Referenceable.Serial] = new EditorState();
     return sse;
   }
 }
