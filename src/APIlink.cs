@@ -83,7 +83,7 @@ namespace Autodesk.Revit
       {
         // Frees the 8-byte link only if building it threw, so a half-built link is not leaked.
         if (!constructed)
-          global::Module1.delete((void*)link, 8ul);
+          global::Module1.delete(link, 8ul);
       }
       m_weakPtr = result;
       GC.KeepAlive(this);
@@ -95,9 +95,9 @@ namespace Autodesk.Revit
     /// </summary>
     internal unsafe global::SlabShapeCrease* getValidPtr()
     {
-      global::Module1.validateManagedInstance((void*)m_weakPtr);
+      global::Module1.validateManagedInstance(m_weakPtr);
       global::SlabShapeCrease* pointer = (global::SlabShapeCrease*)global::Module1.jyq((global::ProxyLink*)m_weakPtr);
-      global::Module1.validateNativeInstance((void*)pointer);
+      global::Module1.validateNativeInstance(pointer);
       GC.KeepAlive(this);
       return pointer;
     }
@@ -178,7 +178,7 @@ namespace Autodesk.Revit
       finally
       {
         if (!constructed)
-          global::Module1.delete((void*)link, 8ul);
+          global::Module1.delete(link, 8ul);
       }
       m_weakPtr = result;
       GC.KeepAlive(this);
@@ -186,9 +186,9 @@ namespace Autodesk.Revit
 
     internal unsafe global::SlabShapeVertex* getValidPtr()
     {
-      global::Module1.validateManagedInstance((void*)m_weakPtr);
+      global::Module1.validateManagedInstance(m_weakPtr);
       global::SlabShapeVertex* pointer = (global::SlabShapeVertex*)global::Module1.jyq((global::ProxyLink*)m_weakPtr);
-      global::Module1.validateNativeInstance((void*)pointer);
+      global::Module1.validateNativeInstance(pointer);
       GC.KeepAlive(this);
       return pointer;
     }
@@ -268,7 +268,7 @@ namespace Autodesk.Revit
       finally
       {
         if (!constructed)
-          global::Module1.delete((void*)link, 8ul);
+          global::Module1.delete(link, 8ul);
       }
       m_weakPtr = result;
       GC.KeepAlive(this);
@@ -276,9 +276,9 @@ namespace Autodesk.Revit
 
     internal unsafe global::SSE* getValidPtr()
     {
-      global::Module1.validateManagedInstance((void*)m_weakPtr);
+      global::Module1.validateManagedInstance(m_weakPtr);
       global::SSE* pointer = (global::SSE*)global::Module1.jyq((global::ProxyLink*)m_weakPtr);
-      global::Module1.validateNativeInstance((void*)pointer);
+      global::Module1.validateNativeInstance(pointer);
       GC.KeepAlive(this);
       return pointer;
     }
@@ -356,7 +356,7 @@ namespace Autodesk.Revit
       finally
       {
         if (!constructed)
-          global::Module1.delete((void*)link, 8ul);
+          global::Module1.delete(link, 8ul);
       }
       m_weakPtr = result;
       GC.KeepAlive(this);
@@ -364,9 +364,9 @@ namespace Autodesk.Revit
 
     internal unsafe global::AnalyticalPropertiesCell* getValidPtr()
     {
-      global::Module1.validateManagedInstance((void*)m_weakPtr);
+      global::Module1.validateManagedInstance(m_weakPtr);
       global::AnalyticalPropertiesCell* pointer = (global::AnalyticalPropertiesCell*)global::Module1.jyq((global::ProxyLink*)m_weakPtr);
-      global::Module1.validateNativeInstance((void*)pointer);
+      global::Module1.validateNativeInstance(pointer);
       GC.KeepAlive(this);
       return pointer;
     }

@@ -31,7 +31,7 @@ namespace Autodesk.Revit.Proxy.DB
     {
       try
       {
-        global::Module1.kep((void*)m_pOwnedObject);
+        global::Module1.kep(m_pOwnedObject);
         m_pOwnedObject = null;
       }
       finally

@@ -31,7 +31,7 @@ namespace Autodesk.Revit.Proxy.DB
         if (disposing && m_owned && m_pObject != null)
         {
           global::Module1.destroySweepHostAttr(m_pObject);
-          global::Module1.kep((void*)m_pObject);
+          global::Module1.kep(m_pObject);
           m_pObject = null;
         }
       }

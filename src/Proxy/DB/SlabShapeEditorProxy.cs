@@ -60,7 +60,7 @@ namespace Autodesk.Revit.Proxy.DB
         if (disposing)
         {
           global::Module1.kco(owned);
-          global::Module1.delete((void*)owned, 40ul);
+          global::Module1.delete(owned, 40ul);
         }
         else if (global::Module1.kug() != null)
         {
@@ -73,7 +73,7 @@ namespace Autodesk.Revit.Proxy.DB
           if (owned != null)
           {
             global::Module1.kco(owned);
-            global::Module1.delete((void*)owned, 40ul);
+            global::Module1.delete(owned, 40ul);
           }
         }
         m_pOwnedObject = null;

@@ -63,7 +63,7 @@ namespace Autodesk.Revit.Proxy.DB
         if (disposing)
         {
           global::Module1.kgy(owned);
-          global::Module1.delete((void*)owned, 32ul);
+          global::Module1.delete(owned, 32ul);
         }
         else if (global::Module1.kug() != null)
         {
@@ -76,7 +76,7 @@ namespace Autodesk.Revit.Proxy.DB
           if (owned != null)
           {
             global::Module1.kgy(owned);
-            global::Module1.delete((void*)owned, 32ul);
+            global::Module1.delete(owned, 32ul);
           }
         }
         m_pOwnedObject = null;

@@ -54,7 +54,7 @@ namespace Autodesk.Revit.Proxy.DB
         if (disposing)
         {
           global::Module1.kue(owned);
-          global::Module1.kep((void*)owned);
+          global::Module1.kep(owned);
         }
         else if (global::Module1.kug() != null)
         {
@@ -67,7 +67,7 @@ namespace Autodesk.Revit.Proxy.DB
           if (owned != null)
           {
             global::Module1.kue(owned);
-            global::Module1.kep((void*)owned);
+            global::Module1.kep(owned);
           }
         }
         m_pOwnedObject = null;
