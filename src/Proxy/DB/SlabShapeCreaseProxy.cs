@@ -96,9 +96,7 @@ namespace Autodesk.Revit.Proxy.DB
     {
       get
       {
-        SlabShapeEditorProxy editor = Editor;
-        int creaseId = CreaseId;
-        CurveProxy curve = editor.getCreaseCurve(creaseId);
+        CurveProxy curve = Editor.getCreaseCurve(CreaseId);
         // Keeps this proxy reachable until the native call has returned, so the finalizer cannot
         // release the object while it is still in use.
         GC.KeepAlive(this);

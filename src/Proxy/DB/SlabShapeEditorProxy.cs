@@ -163,10 +163,8 @@ namespace Autodesk.Revit.Proxy.DB
         throw new InvalidOperationExceptionProxy(new FunctionIdProxy("F:\\Ship\\2025_px64\\Source\\HostObj\\HostObjDBAPI\\Source\\APISlabShapeEditorProxyHandwritten.cpp", 138, "Autodesk::Revit::Proxy::DB::SlabShapeEditorProxy::ModifySubElement"), string.Empty);
       if (SlabShapeCreaseTypeProxy.Invalid == getCreaseType(crease.CreaseId))
         throw new ArgumentExceptionProxy(new FunctionIdProxy("F:\\Ship\\2025_px64\\Source\\HostObj\\HostObjDBAPI\\Source\\APISlabShapeEditorProxyHandwritten.cpp", 142, "Autodesk::Revit::Proxy::DB::SlabShapeEditorProxy::ModifySubElement"), "The input crease is invalid.", string.Empty);
-      global::SSE* sse = getNativeObjectAsSSE();
-      int creaseId = crease.CreaseId;
       // Only the default Err value means success; every other value throws.
-      if (default(global::Err) != global::Module1.kcr(sse, creaseId, offset, true))
+      if (default(global::Err) != global::Module1.kcr(getNativeObjectAsSSE(), crease.CreaseId, offset, true))
         throw new InvalidOperationExceptionProxy(new FunctionIdProxy("F:\\Ship\\2025_px64\\Source\\HostObj\\HostObjDBAPI\\Source\\APISlabShapeEditorProxyHandwritten.cpp", 146, "Autodesk::Revit::Proxy::DB::SlabShapeEditorProxy::ModifySubElement"), string.Empty);
       GC.KeepAlive(this);
     }
@@ -183,9 +181,7 @@ namespace Autodesk.Revit.Proxy.DB
         throw new InvalidOperationExceptionProxy(new FunctionIdProxy("F:\\Ship\\2025_px64\\Source\\HostObj\\HostObjDBAPI\\Source\\APISlabShapeEditorProxyHandwritten.cpp", 116, "Autodesk::Revit::Proxy::DB::SlabShapeEditorProxy::ModifySubElement"), string.Empty);
       if (SlabShapeVertexTypeProxy.Invalid == getVertexType(vertex.VertexId))
         throw new ArgumentExceptionProxy(new FunctionIdProxy("F:\\Ship\\2025_px64\\Source\\HostObj\\HostObjDBAPI\\Source\\APISlabShapeEditorProxyHandwritten.cpp", 121, "Autodesk::Revit::Proxy::DB::SlabShapeEditorProxy::ModifySubElement"), "The input vertex is invalid", string.Empty);
-      global::SSE* sse = getNativeObjectAsSSE();
-      int vertexId = vertex.VertexId;
-      if (default(global::Err) != global::Module1.kcr(sse, vertexId, offset, true))
+      if (default(global::Err) != global::Module1.kcr(getNativeObjectAsSSE(), vertex.VertexId, offset, true))
         throw new InvalidOperationExceptionProxy(new FunctionIdProxy("F:\\Ship\\2025_px64\\Source\\HostObj\\HostObjDBAPI\\Source\\APISlabShapeEditorProxyHandwritten.cpp", 126, "Autodesk::Revit::Proxy::DB::SlabShapeEditorProxy::ModifySubElement"), string.Empty);
       GC.KeepAlive(this);
     }
@@ -195,8 +191,7 @@ namespace Autodesk.Revit.Proxy.DB
     /// </summary>
     internal unsafe void ResetSlabShape()
     {
-      global::SSE* sse = getNativeObjectAsSSE();
-      if (default(global::Err) != global::Module1.kcw(sse, true))
+      if (default(global::Err) != global::Module1.kcw(getNativeObjectAsSSE(), true))
         throw new InvalidOperationExceptionProxy(new FunctionIdProxy("F:\\Ship\\2025_px64\\Source\\HostObj\\HostObjDBAPI\\Source\\APISlabShapeEditorProxyHandwritten.cpp", 154, "Autodesk::Revit::Proxy::DB::SlabShapeEditorProxy::ResetSlabShape"), string.Empty);
       GC.KeepAlive(this);
     }
