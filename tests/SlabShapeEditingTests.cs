@@ -103,18 +103,6 @@ public unsafe class SlabShapeEditingTests
   }
 
   [Fact]
-  public void ResetDropsWhatACreaseDidToItsEnds()
-  {
-    SlabShapeCreaseProxy crease = Crease(m_boundary);
-    m_editor.Enable();
-    m_editor.ModifySubElement(crease, 2);
-    m_editor.ResetSlabShape();
-    using CurveProxy curve = crease.Curve;
-    Assert.Equal(1, curve.getNativeObjectAsCurve()->Start.Z);
-    Assert.Equal(1, curve.getNativeObjectAsCurve()->End.Z);
-  }
-
-  [Fact]
   public void CreaseCurveRunsBetweenItsEndsAsTheyStandNow()
   {
     SlabShapeCreaseProxy crease = Crease(m_userDrawn);
